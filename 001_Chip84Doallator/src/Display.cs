@@ -90,7 +90,7 @@ namespace Chip84Doallator
             beep.Volume = (int)byte.Parse(Program.configEmulator["volume"].ToString());
             // The caption uses the file name with its folder removed and a trailing extension of 1
             // to 4 letters or digits stripped.
-            Video.WindowCaption = "Chip 8 - " + Regex.Replace(Program.path.Substring(Program.path.LastIndexOf(@"\") + 1), @"\.[a-zA-Z0-9]{1,4}$", "");
+            Video.WindowCaption = "Chip 8 - " + Regex.Replace(Program.path.Substring(Program.path.LastIndexOf(System.IO.Path.DirectorySeparatorChar) + 1), @"\.[a-zA-Z0-9]{1,4}$", "");
             Video.WindowIcon();
             screen = Video.SetVideoMode(width, height, true, false, (Program.configEmulator["fullScreen"].ToString() == "1") ? true : false);
             screen.Fill(colorBg);

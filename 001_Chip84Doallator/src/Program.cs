@@ -13,16 +13,16 @@ namespace Chip84Doallator
 
         static Hashtable param()
         {
-			// Strips the folder and a 1–4 character extension, e.g. "C:\roms\PONG.ch8" gives
-			// "PONG". A path without a backslash is used whole.
-			string gameName = Regex.Replace(path.Substring(path.LastIndexOf("\\") + 1), @"\.[a-zA-Z0-9]{1,4}$", "");
+			// Strips the folder and a 1–4 character extension, e.g. "roms/PONG.ch8" gives
+			// "PONG". A path without a folder is used whole.
+			string gameName = Regex.Replace(path.Substring(path.LastIndexOf(Path.DirectorySeparatorChar) + 1), @"\.[a-zA-Z0-9]{1,4}$", "");
 
 			// A game's own file replaces the default settings; only that branch also assigns
 			// configEmulator, which Main overwrites anyway.
-			if (File.Exists("cfgs\\Chip84DoallatorRoms\\" + gameName + ".cfg"))
-				return configEmulator = readWriteCfg.cfg.read("cfgs\\Chip84DoallatorRoms\\" + gameName + ".cfg");
+			if (File.Exists(Path.Combine("cfgs", "Chip84DoallatorRoms", gameName + ".cfg")))
+				return configEmulator = readWriteCfg.cfg.read(Path.Combine("cfgs", "Chip84DoallatorRoms", gameName + ".cfg"));
 			else
-				return readWriteCfg.cfg.read("cfgs\\Chip84Doallator.cfg");
+				return readWriteCfg.cfg.read(Path.Combine("cfgs", "Chip84Doallator.cfg"));
 		}
 		
 		static string argsPath(string[] argsPath){

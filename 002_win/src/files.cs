@@ -14,18 +14,18 @@ namespace win
 		//Read user configuration
 		public static void init(string rom)
 		{
-			cfgCur = cfg.read("cfgs\\doallator.cfg");
+			cfgCur = cfg.read(Path.Combine("cfgs", "doallator.cfg"));
 			
 			//init emu configuration
-			pathCfgEmu = "cfgs\\"+cfgCur["emuSelect"]+".cfg";
+			pathCfgEmu = Path.Combine("cfgs", cfgCur["emuSelect"]+".cfg");
 			// An empty rom selects the emulator's default file; a game file lives under the
 			// emulator name plus "Roms" folder, so save() writes per-game settings only when a rom
 			// was given.
-			if(rom!="") pathCfgEmu = "cfgs\\"+cfgCur["emuSelect"]+"Roms\\"+rom+".cfg";
+			if(rom!="") pathCfgEmu = Path.Combine("cfgs", cfgCur["emuSelect"]+"Roms", rom+".cfg");
 			
 			
 			//copy default config file in case not exist the especific config file
-			if(!File.Exists(pathCfgEmu)) File.Copy("cfgs\\"+cfgCur["emuSelect"]+".cfg", pathCfgEmu);
+			if(!File.Exists(pathCfgEmu)) File.Copy(Path.Combine("cfgs", cfgCur["emuSelect"]+".cfg"), pathCfgEmu);
 			
 			cfgEmu = cfg.read(pathCfgEmu);
 		}
