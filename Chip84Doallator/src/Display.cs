@@ -15,8 +15,8 @@ namespace Chip84Doallator
         public const byte heightChip8 = 32;
         public static int cpuSpeed = Chip84Doallator.methods.cpuSpeed(int.Parse(Program.configEmulator["cpuSpeed"].ToString()));
         public static bool paused = false;
-        public static int width = screenSize(64);
-        public static int height = screenSize(32);
+        public static int width = screenSize(widthChip8);
+        public static int height = screenSize(heightChip8);
         public static Sound beep = null;
         /// <summary>
         /// Static fields initialize in text order, so width and height must come before this line,
@@ -27,7 +27,7 @@ namespace Chip84Doallator
         private static byte pixelHeight = (byte)Math.Floor((decimal)height / (decimal)heightChip8);
         public static Color colorBg = Color.FromArgb(int.Parse(Program.configEmulator["colorR1"].ToString()), int.Parse(Program.configEmulator["colorG1"].ToString()), int.Parse(Program.configEmulator["colorB1"].ToString()));
         private static Color colorPx = Color.FromArgb(int.Parse(Program.configEmulator["colorR2"].ToString()), int.Parse(Program.configEmulator["colorG2"].ToString()), int.Parse(Program.configEmulator["colorB2"].ToString()));
-        public static bool[,] screenArr = new bool[64, 32];
+        public static bool[,] screenArr = new bool[widthChip8, heightChip8];
         public static Surface screen = null;
         /// <summary>
         /// The block is pixelWidth by pixelHeight, so it uses the sizes computed above.
