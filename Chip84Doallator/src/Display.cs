@@ -92,7 +92,7 @@ namespace Chip84Doallator
             // to 4 letters or digits stripped.
             Video.WindowCaption = "Chip 8 - " + Regex.Replace(Program.path.Substring(Program.path.LastIndexOf(System.IO.Path.DirectorySeparatorChar) + 1), @"\.[a-zA-Z0-9]{1,4}$", "");
             Video.WindowIcon();
-            screen = Video.SetVideoMode(width, height, true, false, (Program.configEmulator["fullScreen"].ToString() == "1") ? true : false);
+            screen = Video.SetVideoMode(width, height, true, false, Program.configEmulator["fullScreen"].ToString() == "1");
             screen.Fill(colorBg);
             // At 60 ticks a second, each tick runs one batch of cycles and one timer step, so the
             // timers count down at 60 Hz.

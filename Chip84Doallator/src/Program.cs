@@ -34,7 +34,7 @@ namespace Chip84Doallator
         {
 			path = argsPath(args);
             configEmulator = param();
-            debugEnable = (configEmulator["debugEnable"].ToString() == "1") ? true : false;
+            debugEnable = configEmulator["debugEnable"].ToString() == "1";
 
             if (debugEnable){
                 System.Windows.Forms.Application.EnableVisualStyles();
