@@ -38,8 +38,8 @@ namespace Chip84Doallator
         /// This is the horizontal offset that centers the 64 blocks. With a width of 650 and blocks
         /// of 10, the 10 spare pixels give an offset of 5.
         /// </summary>
-        private static byte CWC = (byte)Math.Floor(((decimal)width - ((decimal)pixelWidth * widthChip8)) / (decimal)2);
-        private static byte CHC = (byte)Math.Floor(((decimal)height - ((decimal)pixelHeight * heightChip8)) / (decimal)2);
+        private static byte CWC = (byte)Math.Floor(((decimal)width - pixelWidth * widthChip8) / 2);
+        private static byte CHC = (byte)Math.Floor(((decimal)height - pixelHeight * heightChip8) / 2);
         public static void initSizeScreen(int w, int h, bool fs)
         {
             width = w;
@@ -49,8 +49,8 @@ namespace Chip84Doallator
             // are recomputed before redrawing.
             pixelWidth = (byte)Math.Floor((decimal)width / (decimal)widthChip8);
             pixelHeight = (byte)Math.Floor((decimal)height / (decimal)heightChip8);
-            CWC = (byte)Math.Floor(((decimal)width - ((decimal)pixelWidth * widthChip8)) / (decimal)2);
-            CHC = (byte)Math.Floor(((decimal)height - ((decimal)pixelHeight * heightChip8)) / (decimal)2);
+            CWC = (byte)Math.Floor(((decimal)width - pixelWidth * widthChip8) / 2);
+            CHC = (byte)Math.Floor(((decimal)height - pixelHeight * heightChip8) / 2);
             pixelWhite = colorBlock(colorPx);
             pixelBlack = colorBlock(colorBg);
             screen.Fill(colorBg);
@@ -87,7 +87,7 @@ namespace Chip84Doallator
         public static void start()
         {
             beep = Chip84Doallator.sound.soundToByte();
-            beep.Volume = (int)byte.Parse(Program.configEmulator["volume"].ToString());
+            beep.Volume = byte.Parse(Program.configEmulator["volume"].ToString());
             // The caption uses the file name with its folder removed and a trailing extension of 1
             // to 4 letters or digits stripped.
             Video.WindowCaption = "Chip 8 - " + Regex.Replace(Program.path.Substring(Program.path.LastIndexOf(System.IO.Path.DirectorySeparatorChar) + 1), @"\.[a-zA-Z0-9]{1,4}$", "");
