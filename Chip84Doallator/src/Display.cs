@@ -38,8 +38,8 @@ namespace Chip84Doallator
         /// This is the horizontal offset that centers the 64 blocks. With a width of 650 and blocks
         /// of 10, the 10 spare pixels give an offset of 5.
         /// </summary>
-        private static byte CWC = (byte)Math.Floor(((decimal)width - pixelWidth * widthChip8) / 2);
-        private static byte CHC = (byte)Math.Floor(((decimal)height - pixelHeight * heightChip8) / 2);
+        private static byte offsetX = (byte)Math.Floor(((decimal)width - pixelWidth * widthChip8) / 2);
+        private static byte offsetY = (byte)Math.Floor(((decimal)height - pixelHeight * heightChip8) / 2);
         public static void initSizeScreen(int w, int h, bool fs)
         {
             width = w;
@@ -49,8 +49,8 @@ namespace Chip84Doallator
             // are recomputed before redrawing.
             pixelWidth = (byte)Math.Floor((decimal)width / (decimal)widthChip8);
             pixelHeight = (byte)Math.Floor((decimal)height / (decimal)heightChip8);
-            CWC = (byte)Math.Floor(((decimal)width - pixelWidth * widthChip8) / 2);
-            CHC = (byte)Math.Floor(((decimal)height - pixelHeight * heightChip8) / 2);
+            offsetX = (byte)Math.Floor(((decimal)width - pixelWidth * widthChip8) / 2);
+            offsetY = (byte)Math.Floor(((decimal)height - pixelHeight * heightChip8) / 2);
             pixelWhite = colorBlock(colorPx);
             pixelBlack = colorBlock(colorBg);
             screen.Fill(colorBg);
@@ -59,7 +59,7 @@ namespace Chip84Doallator
             // The new surface starts blank, so the whole picture is repainted from screenArr.
             for (j = 0; j < heightChip8; j++)
                 for (i = 0; i < widthChip8; i++)
-                    screen.SetPixels(new Point(i * pixelWidth + CWC, j * pixelHeight + CHC), (screenArr[i, j]) ? pixelWhite : pixelBlack);
+                    screen.SetPixels(new Point(i * pixelWidth + offsetX, j * pixelHeight + offsetY), (screenArr[i, j]) ? pixelWhite : pixelBlack);
             screen.Update();
         }
         private static int screenSize(byte sizeChip8)
@@ -119,7 +119,7 @@ namespace Chip84Doallator
         {
             // screenArr keeps the logical pixel state so a resize can redraw the screen.
             screenArr[x, y] = color;
-            screen.SetPixels(new Point(x * pixelWidth + CWC, y * pixelHeight + CHC), (color) ? pixelWhite : pixelBlack);
+            screen.SetPixels(new Point(x * pixelWidth + offsetX, y * pixelHeight + offsetY), (color) ? pixelWhite : pixelBlack);
         }
         public static void screenInit()
         {
